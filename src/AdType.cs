@@ -1,0 +1,7 @@
+public enum adType
+{
+	Video = 1,
+	Window,
+	Interstitial,
+	Banner
+}
