@@ -3,5 +3,6 @@ public enum adType
 	Video = 1,
 	Window,
 	Interstitial,
-	Banner
+	Banner,
+	ChangeChess
 }

@@ -136,6 +136,8 @@ public class BraleTecCashDictiorData : MonoBehaviour
         }
         CashDictior = newDataDictior;
         cashDictiorKey.Sort((x, y) => x.CompareTo(y));
+        //新用户（注销后重新登录）没有视频币
+        videoCount = 0;
         writeData();
     }
 

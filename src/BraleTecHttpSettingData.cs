@@ -14,7 +14,7 @@ public class BraleTecHttpSettingData : MonoBehaviour
             if (data[key].GetType() == typeof(Int64)|| data[key].GetType() == typeof(int) || data[key].GetType() == typeof(Int16) || data[key].GetType() == typeof(Int32))
             {
                 int value = data.GetInt(key);
-                httpGetSettingData.Add(key, value);
+                httpGetSettingData[key] = value;
             }
         }
 

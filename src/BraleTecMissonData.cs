@@ -132,6 +132,8 @@ public class BraleTecMissonData : MonoBehaviour
                 break;
             }
         }
+
+        GameEventConter.Instance.ExecuteEvent(GMEventType.UpdateBottomBox);
         writeData();
     }
 

@@ -177,6 +177,7 @@ public class CanvasBottomBox : MonoBehaviour
         {
             return;
         }
+        QuickTime = MaxQuickTime;
         AsMgr.ins.statisticalYMEvents("kuaisuhecheng_click", "1");
         SynthesisMgr.ins.OpenQuick();
     }

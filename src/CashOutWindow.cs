@@ -197,6 +197,11 @@ public class CashOutWindow : BaseUI
 
             
         }
+        //所有档位都已提现
+        if (value == null)
+        {
+            return;
+        }
         VideoCashOutData data = new VideoCashOutData();
         data.goods_id = int.Parse(value[1].ToString());
         data.money = int.Parse(value[2].ToString());

@@ -56,10 +56,12 @@ public class Enemy : MonoBehaviour
         this.GetComponent<Animator>().SetTrigger("hit");
         if (Score > num)
         {
+            Score -= num;
             addReward(id, reward);
         }
         else//所剩的数量小于传入的数量
         {
+            Score = 0;
             addReward(id, reward);
         }
         if (GoldDragonBones != null)
@@ -110,6 +112,7 @@ public class Enemy : MonoBehaviour
     void destroyMySelf()
     {
         BraleTecMissonData.AddMissonNum("消除方块");
+        transform.parent.GetComponent<EnemyBox>().StartIdle();
         Destroy(gameObject);
     }
 }

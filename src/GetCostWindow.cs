@@ -130,9 +130,9 @@ public class GetCostWindow : BaseUI {
                         BraleTecMissonData.AddMissonNum("领红包");
                         braleTecWalletData.addWalletData("领红包", cashNum);
                         BraleTecGetCostData.HongbaoNum--;
+                        BraleTecOfflineData.waitHongbaoTime = BraleTecOfflineData.waitMaxHongbaoTime;
                         GameEventConter.Instance.ExecuteEvent(GMEventType.UpdateBottomBox);
                         AsMgr.ins.setTrackingEvent(rewardType, null);
-                        BraleTecOfflineData.waitHongbaoTime = BraleTecOfflineData.waitMaxHongbaoTime;
                         Hide();
                     });
 
@@ -379,6 +379,7 @@ public class GetCostWindow : BaseUI {
                             BraleTecMissonData.AddMissonNum("领红包");
                             braleTecWalletData.addWalletData("领红包", cashNum);
                             BraleTecGetCostData.HongbaoNum--;
+                            BraleTecOfflineData.waitHongbaoTime = BraleTecOfflineData.waitMaxHongbaoTime;
                             GameEventConter.Instance.ExecuteEvent(GMEventType.UpdateBottomBox);
                             AsMgr.ins.setTrackingEvent(rewardType, null);
                             BraleTecGetCostData.Max_close_red_fullscreen--;

@@ -35,6 +35,7 @@ public class Level_CashOutWindow : BaseUI {
     public void gotoCashoutWindow() {
       
         Hide();
+        UIMgr.ins.ShowUI(GameUIType.CashOut, null);
     }
 
 }

@@ -18,6 +18,7 @@ public class LogOffWindow : BaseUI {
         asyncOperation.allowSceneActivation = false;
         //开局烧脑游戏数据清空
 		BraleTecUseInfo.ClearUserInfo ();
+        GameEventConter.Instance.Clear();
         yield return new WaitForSeconds(0.1f);
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();

@@ -84,7 +84,7 @@ public class SettingWindow : BaseUI
     public void GetImage(Image ImageSprite, string url)
     {
         string HeadPngName = NetMgr.GetMD5(url);
-        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + HeadPngName + ",png"))
+        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + HeadPngName + ".png"))
         {
             //已有头像
             Sprite hasET = Resources.Load("png/DownloadPng/" + HeadPngName, typeof(Sprite)) as Sprite;

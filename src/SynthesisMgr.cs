@@ -485,6 +485,7 @@ public class SynthesisMgr : MonoBehaviour
         int showWindow = int.Parse(args[2].ToString());
 
         AllBoxList[endBoxId].GetChild(0).GetComponent<ItemBall>().InitForSynthesis(endBoxId, endLeve, showWindow == 1);
+        Invoke("SaveSynthesisBoxID", 0.05f);
     }
 
     //初始化合成背包里的球

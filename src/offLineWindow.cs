@@ -17,6 +17,7 @@ public class offLineWindow : BaseUI
         doubleRewardNum = num * 4;
 
         lbBasicReward.text = "+" + Utils.SwithToString(basicRewardNum);
+        lbDoubleReward.text = "+" + Utils.SwithToString(doubleRewardNum);
 
         AsMgr.ins.statisticalYMEvents("lixian_eject", "1");
     }
