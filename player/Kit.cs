@@ -52,24 +52,6 @@ public static class Kit
         return c;
     }
 
-    // 字段 (公有或私有) 的值, 按名字设
-    public static T Set<T>(this T c, string field, object value) where T : Component
-    {
-        for (Type t = c.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(c, value); return c; }
-        }
-        throw new MissingFieldException(c.GetType().Name, field);
-    }
-
-    // 一个字段的物体
-    public static GameObject Of(Component c, string field)
-    {
-        object v = c.GetType().GetField(field).GetValue(c);
-        return v as GameObject ?? ((Component)v).gameObject;
-    }
-
     public static void Prefab(string path, Func<GameObject> build) { Resources.RegisterPrefab(path, build); }
 
     public static string PathOf(Transform t)

@@ -40,7 +40,7 @@ public static class Player
         {
             return Execute(line);
         }
-        catch (Exception e) when (!Engine.rethrow)
+        catch (Exception e)
         {
             Debug.LogError(line + ": " + e);
             return true;

@@ -29,8 +29,6 @@ namespace UnityEngine
             }
         }
         public static string dataPath { get { return Path.Combine(persistentDataPath, "Data"); } }
-        public static bool isPlaying = true;
-        public static void Quit() { isPlaying = false; }
     }
 
     public static class PlayerPrefs
@@ -66,18 +64,11 @@ namespace UnityEngine
         public static string GetString(string key, string def = "") { return Get(key, 's') ?? def; }
         public static void SetInt(string key, int v) { Set(key, "i:" + v); }
         public static int GetInt(string key, int def = 0) { string v = Get(key, 'i'); return v == null ? def : int.Parse(v); }
-        public static void SetFloat(string key, float v) { Set(key, "f:" + v.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float def = 0)
-        {
-            string v = Get(key, 'f');
-            return v == null ? def : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-        }
     }
 
     public class TextAsset : Object
     {
         public string text;
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
     }
     public class Texture : Object
     {
@@ -112,7 +103,6 @@ namespace UnityEngine
         }
     }
     public class AudioClip : Object { }
-    public class Material : Object { }
     public class PhysicsMaterial2D : Object
     {
         public float bounciness, friction = 0.4f;
@@ -190,14 +180,12 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string state = "Idle";
-        public float speed = 1;
         public Dictionary<string, string> transitions = new Dictionary<string, string>();
         public List<(string state, float time, string method)> events = new List<(string, float, string)>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         List<(string, float, string)> pending = new List<(string, float, string)>();
         float stateTime;
         bool playing = true;
-        public List<string> triggers = new List<string>();
         // 有退出时间的状态: 在这之前设下的触发器要等到这么多秒后才转换
         public Dictionary<string, float> exitTimes = new Dictionary<string, float>();
         // 状态的动画片段把物体缩放到的大小
@@ -218,7 +206,6 @@ namespace UnityEngine
         }
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             if (!transitions.TryGetValue(name, out string s)) return;
             if (exitTimes.TryGetValue(state, out float exit) && stateTime < exit) held = s;
             else Enter(s);
@@ -228,16 +215,13 @@ namespace UnityEngine
             bools[name] = v;
             if (transitions.TryGetValue(name + "=" + v, out string s)) Enter(s);
         }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-        public void Play(string stateName) { Enter(stateName); }
-        public void Play(string stateName, int layer) { Enter(stateName); }
         public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); }
         public void StopPlayback() { playing = false; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = state, normalizedTime = stateTime }; }
         public void Update(float deltaTime)
         {
             if (!playing) return;
-            stateTime += deltaTime * speed;
+            stateTime += deltaTime;
             foreach (var e in pending.ToList())
                 if (stateTime >= e.Item2 - 1e-4f)
                 {
@@ -253,8 +237,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float gravityScale = 1, angularVelocity;
-        public bool isKinematic;
+        public float gravityScale = 1;
         public void AddForce(Vector2 force) { velocity += force; }
     }
     public class Collider2D : Behaviour
@@ -270,23 +253,18 @@ namespace UnityEngine
         public Collider2D otherCollider;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.GetComponent<Rigidbody2D>(); } }
     }
     public class Renderer : Behaviour { }
     public class TrailRenderer : Renderer { }
     public class LineRenderer : Renderer { }
-    public class Camera : Behaviour
-    {
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-    }
+    public class Camera : Behaviour { }
     public class Canvas : Behaviour { }
 
     // 声音不播放: 只记下并写日志
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, isPlaying, mute;
-        public float volume = 1;
+        public bool loop, isPlaying;
         public List<string> played = new List<string>();
         public void Play()
         {
@@ -340,24 +318,17 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     // 场景由播放器登记; 异步载入进度到 0.9, 允许激活后在帧末换场景
     public static class SceneManager
     {
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static AsyncOperation loadingOp;
-        static string loadingName, active = "";
+        static string loadingName;
         public static void Register(string name, Action build) { scenes[name] = build; }
-        public static Scene GetActiveScene() { return new Scene { name = active }; }
 
         public static void LoadScene(string name)
         {
             Engine.ClearScene();
-            active = name;
             Engine.Build(() => { scenes[name](); return 0; });
         }
         public static AsyncOperation LoadSceneAsync(string name)
@@ -381,7 +352,7 @@ namespace UnityEngine.SceneManagement
                 op.isDone = true;
             }
         }
-        internal static void Reset() { loadingOp = null; active = ""; }
+        internal static void Reset() { loadingOp = null; }
     }
 }
 
@@ -406,7 +377,6 @@ namespace UnityEngine.Networking
                 return t;
             }
         }
-        public static Texture2D GetContent(UnityWebRequest www) { return ((DownloadHandlerTexture)www.downloadHandler).texture; }
     }
     public class UploadHandler { internal byte[] data; }
     public class UploadHandlerRaw : UploadHandler
@@ -426,7 +396,6 @@ namespace UnityEngine.Networking
         public string url, method;
         public DownloadHandler downloadHandler;
         public UploadHandler uploadHandler;
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; }
         public bool isDone { get; private set; }
@@ -437,12 +406,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler d, UploadHandler u) : this(url, method) { downloadHandler = d; uploadHandler = u; }
         public static UnityWebRequest Get(string url) { return new UnityWebRequest(url, "GET", new DownloadHandlerBuffer(), null); }
-        public static UnityWebRequest Post(string url, string body)
-        {
-            var r = new UnityWebRequest(url, "POST", new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(body)));
-            r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
-            return r;
-        }
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -457,11 +420,10 @@ namespace UnityEngine.Networking
                 }
                 foreach (var h in headers) if (h.Key != "Content-Type") msg.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 HttpResponseMessage res = client.Send(msg);
-                responseCode = (long)res.StatusCode;
                 if (downloadHandler == null) downloadHandler = new DownloadHandlerBuffer();
                 downloadHandler.data = res.Content.ReadAsByteArrayAsync().Result;
                 result = res.IsSuccessStatusCode ? Result.Success : Result.ProtocolError;
-                if (!res.IsSuccessStatusCode) error = "HTTP/1.1 " + responseCode;
+                if (!res.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)res.StatusCode;
             }
             catch (Exception e)
             {

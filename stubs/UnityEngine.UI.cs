@@ -5,23 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public class UnityEvent
-    {
-        List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
-    }
     public class UnityEvent<T0>
     {
         List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg); }
     }
 }
@@ -50,13 +39,11 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
     public class MaskableGraphic : Graphic { }
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
     public class Image : MaskableGraphic
     {
@@ -71,39 +58,17 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
     }
-    public class Button : Selectable
-    {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool _isOn;
-        public bool isOn
-        {
-            get { return _isOn; }
-            set
-            {
-                if (_isOn == value) return;
-                _isOn = value;
-                onValueChanged.Invoke(value);
-            }
-        }
-    }
+    public class Button : Selectable { }
+    public class Toggle : Selectable { }
     public class InputField : Selectable
     {
         public class SubmitEvent : UnityEvent<string> { }
-        public class OnChangeEvent : UnityEvent<string> { }
         public SubmitEvent onEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
         public string text = "";
     }
     public class ScrollRect : Behaviour
     {
-        public RectTransform content;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
+        public float horizontalNormalizedPosition;
     }
     public class BaseMeshEffect : Behaviour { }
     public class Shadow : BaseMeshEffect

@@ -28,7 +28,6 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object o) { Engine.Destroy(o); }
-        public static void Destroy(Object o, float t) { Engine.Destroy(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -53,15 +52,8 @@ namespace UnityEngine
             t.SetParent(parent, false);
             return o;
         }
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in Engine.objects.ToList())
-                if (go.activeInHierarchy && go.GetComponent<T>() is T t) return t;
-            return null;
-        }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
     public class GameObject : Object
@@ -91,7 +83,6 @@ namespace UnityEngine
         {
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -119,7 +110,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -128,9 +118,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.DontRequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.DontRequireReceiver); }
-        public void SendMessage(string method, object value, SendMessageOptions options)
+        public void SendMessage(string method, object value = null)
         {
             foreach (Behaviour b in components.OfType<Behaviour>().ToList())
                 if (!b.destroyed) Engine.Call(b, method, value);
@@ -143,10 +131,6 @@ namespace UnityEngine
                 if (!go.destroyed && go.activeInHierarchy && Engine.PathMatches(go.transform, name)) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -155,11 +139,6 @@ namespace UnityEngine
         public Type type;
         public RequireComponent(Type type) { this.type = type; }
     }
-    public class SerializeField : Attribute { }
-    public class HideInInspector : Attribute { }
-    public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    public class TooltipAttribute : Attribute { public TooltipAttribute(string h) { } }
-    public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
 
     public class Component : Object
     {
@@ -167,15 +146,12 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public bool TryGetComponent<T>(out T component) { return gameObject.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string method) { gameObject.SendMessage(method); }
-        public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
+        public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
     }
 
     public class Behaviour : Component
@@ -199,11 +175,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.InvokeCall { target = this, method = method, due = Time.time + time, repeat = -1 }); }
-        public void InvokeRepeating(string method, float time, float repeat) { Engine.invokes.Add(new Engine.InvokeCall { target = this, method = method, due = Time.time + time, repeat = repeat }); }
+        public void Invoke(string method, float time) { Engine.invokes.Add(new Engine.InvokeCall { target = this, method = method, due = Time.time + time }); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
         public void CancelInvoke(string method) { Engine.invokes.RemoveAll(i => i.target == this && i.method == method); }
-        public bool IsInvoking(string method) { return Engine.invokes.Any(i => i.target == this && i.method == method); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -213,11 +187,8 @@ namespace UnityEngine
             Engine.Resume(c);
             return c;
         }
-        public Coroutine StartCoroutine(string method) { return StartCoroutine((IEnumerator)Engine.Call(this, method)); }
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.coroutines) if (c.stack.Contains(routine)) c.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
-        public static void print(object o) { Debug.Log(o); }
     }
 
     public class YieldInstruction { }
@@ -233,11 +204,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForSecondsRealtime : WaitForSeconds
-    {
-        public WaitForSecondsRealtime(float seconds) : base(seconds) { }
-    }
-    public class WaitForEndOfFrame : YieldInstruction { }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
@@ -335,15 +301,12 @@ namespace UnityEngine
             }
             return cur;
         }
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
         public void SetSiblingIndex(int i)
         {
             if (_parent == null) return;
             _parent.children.Remove(this);
             _parent.children.Insert(Math.Max(0, Math.Min(i, _parent.children.Count)), this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
     }
 
     public class RectTransform : Transform
@@ -368,10 +331,7 @@ namespace UnityEngine
         // 日志写到标准错误, 标准输出留给播放器的画面
         public static Action<string> logger = s => Console.Error.WriteLine(s);
         public static void Log(object o) { logger("[log] " + o); }
-        public static void Log(object o, Object context) { Log(o); }
-        public static void LogWarning(object o) { logger("[warning] " + o); }
         public static void LogError(object o) { logger("[error] " + o); }
-        public static void LogFormat(string f, params object[] args) { Log(string.Format(f, args)); }
     }
 
     // 播放器驱动引擎所用: 世界中的物体, 帧循环, 延时调用与协程
@@ -383,7 +343,7 @@ namespace UnityEngine
         internal static List<InvokeCall> invokes = new List<InvokeCall>();
         static List<Object> toDestroy = new List<Object>();
         public static Action endOfFrame;
-        public class InvokeCall { public MonoBehaviour target; public string method; public float due, repeat; }
+        public class InvokeCall { public MonoBehaviour target; public string method; public float due; }
 
         public static IEnumerable<GameObject> All { get { return objects.Where(o => !o.destroyed); } }
 
@@ -465,12 +425,9 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Debug.LogError(type.Name + "." + name + ": " + e.InnerException);
-                if (rethrow) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 return null;
             }
         }
-        // 测试里让脚本的异常直接抛出
-        public static bool rethrow;
 
         internal static bool PathMatches(Transform t, string path)
         {
@@ -544,9 +501,7 @@ namespace UnityEngine
         // 跑一帧: Start, Update, 动画器, 延时调用, 协程, 帧末销毁与场景切换
         public static void Frame()
         {
-            Time.frameCount++;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += Time.unscaledDeltaTime;
             var behaviours = objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<Behaviour>().ToList()).ToList();
             foreach (Behaviour b in behaviours)
@@ -564,10 +519,8 @@ namespace UnityEngine
             foreach (InvokeCall i in invokes.ToList())
             {
                 if (!invokes.Contains(i) || i.due > Time.time + 1e-4f) continue;
-                if (i.repeat < 0) invokes.Remove(i);
-                else i.due += Math.Max(i.repeat, Time.step);
+                invokes.Remove(i);
                 if (i.target) Call(i.target, i.method);
-                else invokes.Remove(i);
             }
             foreach (Coroutine c in coroutines.ToList()) Resume(c);
             coroutines.RemoveAll(c => c.done);
@@ -601,15 +554,13 @@ namespace UnityEngine
                 {
                     Debug.LogError("协程 " + c.owner.GetType().Name + ": " + e);
                     c.done = true;
-                    if (rethrow) throw;
                     return;
                 }
                 if (c.done) return;
                 if (!more) { c.stack.Pop(); continue; }
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                if (y is WaitForSecondsRealtime wr) { float due = Time.unscaledTime + wr.seconds; c.waitUntil = () => Time.unscaledTime >= due - 1e-4f; }
-                else if (y is WaitForSeconds w) { float due = Time.time + w.seconds; c.waitUntil = () => Time.time >= due - 1e-4f; }
+                if (y is WaitForSeconds w) { float due = Time.time + w.seconds; c.waitUntil = () => Time.time >= due - 1e-4f; }
                 else if (y is AsyncOperation op) c.waitUntil = () => op.isDone;
                 else if (y is Coroutine other) c.waitUntil = () => other.done;
                 else c.waitUntil = () => true;
