@@ -35,7 +35,6 @@ public class BoardTests
             g.Run("wait 30");
             Assert.Equal(19, BraleTecBasicData.PlayerHP);
             g.Restart();
-            g.Run("wait 2");
             Assert.Equal(1, At(3));
         }
     }
@@ -79,7 +78,6 @@ public class BoardTests
             Assert.DoesNotContain("LevelUpWindow", g.Look("UIMgr"));
             Assert.Equal(new[] { 2, 0 }, Saved().Take(2));
             g.Restart();
-            g.Run("wait 2");
             Assert.Equal(2, At(0));
             Assert.Single(BallMgr.ins.waitBall);
         }
@@ -168,7 +166,7 @@ public class BoardTests
             Assert.Contains("Box1/ChessPieceCashItem(Clone): 红包", g.Look("SynthesisMgr"));
             Assert.True(Saved()[1] < 0);
             g.Restart();
-            g.Run("wait 2", "click Box1/0", "wait 0.5");
+            g.Run("click Box1/0", "wait 0.5");
             Assert.Contains("GetCostWindow(Clone)/BasicImg: 直接领取", g.Look("UIMgr"));
             g.Run("tap GetCostWindow(Clone) ShowCost", "wait 0.5");
             Assert.Equal(0, At(1));

@@ -2,30 +2,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SimpleJson;
 using UnityEngine;
 using Xunit;
 
 public class DailyTests
 {
-    const string Setting = "braleTec_QMPPL_BaiscSettingData", Signin = "braleTec_SynthesisBall_Signin_Data";
-
-    // 改存档里的一项
-    static void Edit(string key, string field, object value)
-    {
-        JsonObject o = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(key));
-        o[field] = value;
-        PlayerPrefs.SetString(key, o.ToString());
-    }
+    const string Signin = "braleTec_SynthesisBall_Signin_Data";
 
     // 退出, 重开进程进入; day 为真时存档的日子改成昨天, 进入即是新的一天
     static void Reopen(Game g, bool day = false)
     {
-        g.Run("quit");
-        if (day) Edit(Setting, "setting_Time", DateTime.Now.AddDays(-1).ToShortDateString());
-        Game.NewProcess();
-        g.Start();
-        g.Run("wait 2");
+        if (day) Game.Yesterday();
+        g.Restart();
     }
 
     static walletData LastRecord() { return braleTecWalletData.myWalleData()[0]; }
@@ -229,7 +217,7 @@ public class DailyTests
             Assert.Contains("GetCostWindow(Clone)/lbCashNum: 1500", g.Look("UIMgr"));
 
             // 第 7 天签过, 次日起没有奖励了
-            Edit(Signin, "siginDay", 7);
+            Game.Edit(Signin, "siginDay", 7);
             Reopen(g);
             g.Run("tap CanvasBottomBox OpenIllustratedWindow", "tap SigninWindow(Clone) btnSignin", "tap GetCostWindow(Clone) ShowCost", "wait 1.5");
             Assert.Equal(6000, BraleTecBasicData.NowScore);

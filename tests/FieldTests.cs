@@ -14,17 +14,9 @@ public class FieldTests
     {
         Game g = new Game().LogIn();
         foreach (int b in balls) BraleTecBallData.AddBall(b);
-        Reopen(g);
-        return g;
-    }
-
-    void Reopen(Game g)
-    {
-        g.Run("quit");
-        Game.NewProcess();
-        g.Start();
-        g.Run("wait 2");
+        g.Restart();
         Debug.logger = s => log.Add(s);
+        return g;
     }
 
     int Ads(string scene) { return log.Count(s => s.EndsWith(scene)); }
@@ -54,7 +46,7 @@ public class FieldTests
         {
             g.Run("tap BtnBuy BuyItemBall", "wait 0.5", "drag Box0/0 Box1", "wait 3");
             Assert.Equal(new[] { 2 }, BraleTecBallData.BallList);
-            Reopen(g);
+            g.Restart();
             Assert.Equal(BraleTecBasicData.MaxEneny, Blocks(g).Length);
             Vector3 arrow = NewShootBoxMgr.ins.Arrow.up;
             // 顺着此刻箭头的方向, 力度 4 的平方
@@ -183,7 +175,7 @@ public class FieldTests
                 Claim(g);
             }
             Assert.Equal(1, Ads("激励视频: 大掉落红包"));
-            Reopen(g);
+            g.Restart();
             Shoot(g);
             g.Run("hit AllBallParent/0 RedBox_Reward");
             Assert.Contains("BasicImg: 直接领取", g.Look("UIMgr"));
@@ -296,7 +288,7 @@ public class FieldTests
             g.Run("tap CanvasBottomBox OpenWallet");
             Assert.Equal("300秒之后可领取", News(g));
             // 退出再进, 还要等
-            Reopen(g);
+            g.Restart();
             g.Run("tap CanvasBottomBox OpenWallet");
             Assert.InRange(Seconds(g), 297, 299);
             g.Run("wait 300", "tap CanvasBottomBox OpenWallet");
@@ -310,11 +302,9 @@ public class FieldTests
             Assert.Null(Game.Find("GetCostWindow(Clone)"));
 
             // 新的一天又有十个, 仍隔五分钟
-            g.Run("quit");
-            PlayerPrefs.SetString(BraleTecDataMgr.BaiscSetting_dataUrl, "{\"setting_Time\":\"1/1/2000\"}");
-            Game.NewProcess();
-            g.Start();
-            g.Run("wait 2", "tap CanvasBottomBox OpenWallet");
+            Game.Yesterday();
+            g.Restart();
+            g.Run("tap CanvasBottomBox OpenWallet");
             Assert.Equal(10, BraleTecGetCostData.HongbaoNum);
             Assert.InRange(Seconds(g), 297, 299);
         }

@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using Server;
+using SimpleJson;
 using UnityEngine;
 using Xunit;
 
@@ -60,11 +61,28 @@ public class Game : IDisposable
         Player.Boot();
     }
 
-    public void Restart()
+    // 退出, 真的重开进程 (静态数据回到初值, 只剩存档), 进入; url 给出时连那个地址
+    public void Restart(string url = null)
     {
         Run("quit");
+        NewProcess();
+        NetMgr.serverUrl = url ?? NetMgr.serverUrl;
         Start();
+        Run("wait 2");
     }
+
+    public static JsonObject Store(string key) { return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(key)); }
+
+    // 改存档里的一项, 如同离开期间时间走过
+    public static void Edit(string key, string field, object value)
+    {
+        JsonObject o = Store(key);
+        o[field] = value;
+        PlayerPrefs.SetString(key, o.ToString());
+    }
+
+    // 存档里的日子改成昨天
+    public static void Yesterday() { Edit(BraleTecDataMgr.BaiscSetting_dataUrl, "setting_Time", DateTime.Now.AddDays(-1).ToShortDateString()); }
 
     // 登录进入 Game 场景, 引导设为 guide (99 跳过引导)
     public Game LogIn(int guide = 99)

@@ -1,7 +1,6 @@
 // 启动, 微信登录, 新手引导, 离线奖励, 存档与新的一天
 using System;
 using System.IO;
-using SimpleJson;
 using UnityEngine;
 using Xunit;
 
@@ -10,32 +9,9 @@ public class StartTests
     const string Setting = "braleTec_QMPPL_BaiscSettingData", OffLine = "braleTec_SynthesisBall_OffLine_Data";
     static string Today { get { return DateTime.Now.ToShortDateString(); } }
 
-    static JsonObject Store(string key) { return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(key)); }
-
-    // 改存档里的一项, 如同离开期间时间走过
-    static void Edit(string key, string field, object value)
-    {
-        JsonObject o = Store(key);
-        o[field] = value;
-        PlayerPrefs.SetString(key, o.ToString());
-    }
-
-    static void Away(int minutes) { Edit(OffLine, "GameOverTime", Store(OffLine).GetLong("GameOverTime") - TimeSpan.FromMinutes(minutes).Ticks); }
-
-    // 存档里的日子改成昨天
-    static void Yesterday() { Edit(Setting, "setting_Time", DateTime.Now.AddDays(-1).ToShortDateString()); }
+    static void Away(int minutes) { Game.Edit(OffLine, "GameOverTime", Game.Store(OffLine).GetLong("GameOverTime") - TimeSpan.FromMinutes(minutes).Ticks); }
 
     const string NoServer = "http://127.0.0.1:1/";
-
-    // 退出, 真的重开进程 (静态数据清空, 只剩存档), 进入; url 给出时连那个地址
-    static void Reopen(Game g, string url = null)
-    {
-        g.Run("quit");
-        Game.NewProcess();
-        NetMgr.serverUrl = url ?? NetMgr.serverUrl;
-        g.Start();
-        g.Run("wait 2");
-    }
 
     [Fact]
     public void FreshStartShowsAuthorizationThenLoginEntersGameWithGuide()
@@ -54,7 +30,7 @@ public class StartTests
             Assert.Equal(1, BraleTecBasicData.PlayerGuide);
             Assert.True(Game.server.users.ContainsKey(BraleTecUseInfo.myUserInfo().openid));
             Assert.Contains("合成球球赚红包", g.Look());
-            Reopen(g);
+            g.Restart();
             Assert.NotNull(Game.Find("SynthesisMgr"));
             Assert.DoesNotContain("微信授权登录", g.Look());
         }
@@ -73,7 +49,6 @@ public class StartTests
             try
             {
                 g.Restart();
-                g.Run("wait 2");
             }
             finally
             {
@@ -83,7 +58,7 @@ public class StartTests
             // 100 元一档: 服务器改了 4 号的视频数, 加了 10 号
             Assert.Equal(new object[] { 4, 4, 100, 7 }, BraleTecCashDictiorData.GetCashOutLevel(2));
             // 再开: 存档里的 10 号还在, 4 号照服务器现在的说法
-            Reopen(g);
+            g.Restart();
             Assert.Equal(new object[] { 4, 4, 100, 5 }, BraleTecCashDictiorData.GetCashOutLevel(2));
         }
     }
@@ -95,8 +70,8 @@ public class StartTests
         {
             string live = NetMgr.serverUrl;
             PlayerPrefs.DeleteAll();
-            Reopen(g, NoServer);
-            Assert.Equal(Today, Store(Setting).GetString("setting_Time"));
+            g.Restart(NoServer);
+            Assert.Equal(Today, Game.Store(Setting).GetString("setting_Time"));
             g.Run("tap loading onAuthorization");
             Assert.Contains("网络异常，请检查网络后重试", g.Look());
             g.Run("wait 2");
@@ -108,10 +83,10 @@ public class StartTests
             g.LogIn();
             g.Run("tap CanvasBottomBox OpenWallet", "tap GetCostWindow(Clone) ShowCost", "wait 2");
             Assert.Equal(9, BraleTecGetCostData.HongbaoNum);
-            Yesterday();
-            Reopen(g, NoServer);
+            Game.Yesterday();
+            g.Restart(NoServer);
             Assert.Equal(10, BraleTecGetCostData.HongbaoNum);
-            Assert.Equal(Today, Store(Setting).GetString("setting_Time"));
+            Assert.Equal(Today, Game.Store(Setting).GetString("setting_Time"));
         }
     }
 
@@ -155,7 +130,7 @@ public class StartTests
             Assert.NotNull(Game.Find("Box0/0"));
             Assert.Contains("拖动两个相同的球球进行合成", g.Look("CanvasMask"));
             // 引导中途退出, 再进来就跳过引导
-            Reopen(g);
+            g.Restart();
             Assert.Equal(99, BraleTecBasicData.PlayerGuide);
             Assert.Equal("", g.Look("CanvasMask"));
         }
@@ -226,7 +201,7 @@ public class StartTests
             int records = braleTecWalletData.myWalleData().Count;
             Assert.Contains("RedPointNum_TurnTable: 9", bar);
             Assert.DoesNotContain("RedPoint_Sign", bar);
-            Reopen(g);
+            g.Restart();
             Assert.Equal(was, seen());
             Assert.Equal(bar, g.Look("CanvasBottomBox"));
             Assert.Equal(1, BraleTecMissonData.MissonList.Find(m => m.name == "领红包").nowTime);
@@ -234,8 +209,8 @@ public class StartTests
 
             // 存档的日子是昨天: 每日次数回满, 签到进到第 2 天, 其余照旧, 服务器收到新的一天
             int notices = Game.server.newPlayers.Count;
-            Yesterday();
-            Reopen(g);
+            Game.Yesterday();
+            g.Restart();
             Assert.Equal(was, seen());
             Assert.Contains("RedPointNum_TurnTable: 10", g.Look("CanvasBottomBox"));
             Assert.Contains("RedPointNum_Sign: 1", g.Look("CanvasBottomBox"));
@@ -244,7 +219,7 @@ public class StartTests
             Assert.Equal(2, BraleTecSigninData.SigninToday);
             Assert.Equal(records, braleTecWalletData.myWalleData().Count);
             Assert.Equal(notices + 1, Game.server.newPlayers.Count);
-            Assert.Equal(Today, Store(Setting).GetString("setting_Time"));
+            Assert.Equal(Today, Game.Store(Setting).GetString("setting_Time"));
         }
     }
 }
