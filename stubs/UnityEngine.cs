@@ -400,18 +400,18 @@ namespace UnityEngine
             }
         }
 
-        static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        // 按反射调用脚本的消息, 公有或私有都可以
+        static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        // 按反射调用脚本的消息, 公有或私有都可以; 不带值的消息只找无参的方法 (如 Update, 而非 Animator.Update(float))
         public static object Call(Behaviour b, string name, object arg = null)
         {
             Type type = b.GetType();
-            if (!methods.TryGetValue((type, name), out MethodInfo m))
+            if (!methods.TryGetValue((type, name, arg != null), out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .Where(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsAbstract)
+                        .Where(x => x.Name == name && x.GetParameters().Length <= (arg == null ? 0 : 1) && !x.IsAbstract)
                         .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
-                methods[(type, name)] = m;
+                methods[(type, name, arg != null)] = m;
             }
             if (m == null) return null;
             ParameterInfo[] ps = m.GetParameters();
