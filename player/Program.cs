@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -59,6 +60,8 @@ public static class Player
             if (go == null) { Say("找不到 " + w[1]); return true; }
             // 缩成 0 的物体点不到, 如同 Unity 的射线检测
             if (go.transform.lossyScale.x == 0 && w[0] != "hit") { Say(w[1] + " 现在点不到"); return true; }
+            // 按在物体画着的地方: 别的画布 (如新手引导的 CanvasMask) 上的射线过滤报命中时, 按到的是遮罩
+            if (w[0] != "hit" && w[0] != "type" && Masked(go)) { Say(w[1] + " 被遮住"); return true; }
         }
         switch (w[0])
         {
@@ -67,7 +70,11 @@ public static class Player
                 break;
             case "tap":
                 if (w.Length < 3) { Say("用法: tap PATH METHOD [ARG]"); break; }
-                go.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                // 方法挂在父物体脚本上的按钮: 交给最近一个有这个方法的物体, 如同按钮事件连到的脚本
+                GameObject own = go;
+                while (own.transform.parent != null && !own.GetComponents<Behaviour>().Any(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == w[2])))
+                    own = own.transform.parent.gameObject;
+                own.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                 Frame();
                 break;
             case "click":
@@ -113,6 +120,12 @@ public static class Player
                 break;
         }
         return true;
+    }
+
+    static bool Masked(GameObject go)
+    {
+        return Engine.All.Where(g => g.activeInHierarchy && g.transform.root != go.transform.root).SelectMany(g => g.GetComponents<Behaviour>())
+            .Any(b => b.enabled && b is ICanvasRaycastFilter f && f.IsRaycastLocationValid(go.transform.position, null));
     }
 
     static PointerEventData Pointer(GameObject at)

@@ -29,6 +29,8 @@ public class BraleTecOfflineData : MonoBehaviour
         }
 
         myData = new OfflineData();
+        //新用户（注销后重新登录）没有红包等待
+        waitHongbaoTime = 0;
 
     }
     /// <summary>

@@ -29,6 +29,9 @@ public class BraleTecSigninData : MonoBehaviour
     //读取本地保存数据
     public static void loading_UserData()
     {
+        //新用户（注销后重新登录）从第一天签到
+        siginDay = 1;
+        signinPass = 0;
         initData();
         if (PlayerPrefs.HasKey(dataUrl) && PlayerPrefs.GetString(dataUrl) != "")
         {

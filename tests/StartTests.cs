@@ -97,20 +97,33 @@ public class StartTests
         {
             g.LogIn(1);
             Assert.Contains("lbTips: 合成球球赚红包，红包可以提现", g.Look("CanvasMask"));
+            // 遮罩盖住的按钮按不到
+            Assert.Contains("BtnBuy 被遮住", g.Said("tap BtnBuy BuyItemBall"));
+            Assert.Equal(20, BraleTecBasicData.PlayerHP);
             g.Run("tap NewplayerMaskMgr nextNewPlayerGuider");
             Assert.Equal(2, BraleTecBasicData.PlayerGuide);
             Assert.DoesNotContain("点击继续", g.Look("CanvasMask"));
             Assert.Contains("lbTips: 点击购买球球", g.Look("CanvasMask"));
             g.Run("tap BtnBuy BuyItemBall", "wait 1");
             Assert.Contains("lbTips: 拖动两个相同的球球进行合成", g.Look("CanvasMask"));
+            Assert.Contains("被遮住", g.Said("tap TopBoxMgr OpenSettingsWindow"));
             g.Run("drag Box0/0 Box1");
             Assert.Equal(4, BraleTecBasicData.PlayerGuide);
             Assert.Equal("", g.Look("CanvasMask"));
             g.Run("wait 2");
             Assert.Equal(5, BraleTecBasicData.PlayerGuide);
             Assert.Contains("lbTips: 合成的球球会进入弹球区撞击方块赚红包", g.Look("CanvasMask"));
-            g.Run("wait 3");
+            g.Run("wait 3", "tap TopBoxMgr OpenSettingsWindow");
             Assert.Equal("", g.Look("CanvasMask"));
+            Assert.NotNull(Game.Find("SettingWindow(Clone)"));
+        }
+        // 另一台新手机: 按第0步照亮的提现图标, 打开提现并关掉遮罩
+        using (var g = new Game())
+        {
+            g.LogIn(1);
+            g.Run("tap Top_TixianIcon OpenCastOutWindow");
+            Assert.NotNull(Game.Find("CashOutWindow(Clone)"));
+            Assert.Null(Game.Find("b_Mask"));
         }
     }
 
