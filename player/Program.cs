@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -71,10 +70,11 @@ public static class Player
             case "tap":
                 if (w.Length < 3) { Say("用法: tap PATH METHOD [ARG]"); break; }
                 // 方法挂在父物体脚本上的按钮: 交给最近一个有这个方法的物体, 如同按钮事件连到的脚本
+                string arg = w.Length > 3 ? string.Join(" ", w.Skip(3)) : null;
                 GameObject own = go;
-                while (own.transform.parent != null && !own.GetComponents<Behaviour>().Any(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == w[2])))
+                while (own.transform.parent != null && !own.GetComponents<Behaviour>().Any(b => Engine.Has(b, w[2], arg)))
                     own = own.transform.parent.gameObject;
-                own.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                own.SendMessage(w[2], arg);
                 Frame();
                 break;
             case "click":

@@ -402,9 +402,8 @@ namespace UnityEngine
 
         static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         // 按反射调用脚本的消息, 公有或私有都可以; 不带值的消息只找无参的方法 (如 Update, 而非 Animator.Update(float))
-        public static object Call(Behaviour b, string name, object arg = null)
+        static MethodInfo Method(Type type, string name, object arg)
         {
-            Type type = b.GetType();
             if (!methods.TryGetValue((type, name, arg != null), out MethodInfo m))
             {
                 for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -413,6 +412,14 @@ namespace UnityEngine
                         .OrderBy(x => x.GetParameters().Length).FirstOrDefault();
                 methods[(type, name, arg != null)] = m;
             }
+            return m;
+        }
+        // 播放器用: 这个脚本收不收得到这条消息
+        public static bool Has(Behaviour b, string name, object arg = null) { return Method(b.GetType(), name, arg) != null; }
+        public static object Call(Behaviour b, string name, object arg = null)
+        {
+            Type type = b.GetType();
+            MethodInfo m = Method(type, name, arg);
             if (m == null) return null;
             ParameterInfo[] ps = m.GetParameters();
             if (ps.Length == 1 && arg is string str && ps[0].ParameterType != typeof(string) && ps[0].ParameterType != typeof(object))
