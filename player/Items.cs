@@ -62,14 +62,15 @@ public static class Items
         return item.gameObject;
     }
 
-    // 弹球: 子物体 ImgItem 带拖尾
+    // 弹球: 子物体 ImgItem 带拖尾; 碰撞体都用预制体的同一个物理材质
+    static PhysicsMaterial2D ballMaterial = new PhysicsMaterial2D();
     static GameObject Ball()
     {
         GameObject go = Kit.Obj("Ball");
         go.tag = "Ball";
         Image img = Kit.Child<Image>(go.transform, "ImgItem");
         img.gameObject.AddComponent<TrailRenderer>();
-        go.AddComponent<CircleCollider2D>();
+        go.AddComponent<CircleCollider2D>().sharedMaterial = ballMaterial;
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<Ball>().imgItem = img;
         return go;

@@ -52,6 +52,8 @@ public class Ball : MonoBehaviour
         imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
         GetComponent<Collider2D>().isTrigger = true;
         GetComponent<Rigidbody2D>().gravityScale = 0;
+        //每个球用自己的材质, 改弹性不影响别的球
+        transform.GetComponent<Collider2D>().sharedMaterial = Instantiate(transform.GetComponent<Collider2D>().sharedMaterial);
         transform.GetComponent<Collider2D>().sharedMaterial.bounciness = 0;
     }
 
@@ -242,7 +244,7 @@ public class Ball : MonoBehaviour
                         break;
                     case 3:
                         // 方块的右面是两边的 左上到左下，有可能卡住
-                        GetComponent<Rigidbody2D>().AddForce(-transform.up * addV);
+                        GetComponent<Rigidbody2D>().AddForce(-transform.right * addV);
                         break;
                 }
             }

@@ -214,7 +214,7 @@ public class BraleTecBasicData : MonoBehaviour
     public static void calculationNeedGold(int level)
     {
         /*引入基础系数*/
-        needGold = ((int)Mathf.Pow(basicCoefficient, level - 1) * buildCoefficient);
+        needGold = GoldOf(System.Math.Pow(basicCoefficient, level - 1) * buildCoefficient);
     }
 
     //建造能获得的钱币
@@ -249,17 +249,17 @@ public class BraleTecBasicData : MonoBehaviour
         switch (type)
         {
             case CostType.bigGoldZone:
-                b = ((int)Mathf.Pow(basicCoefficient, HighestLevel - 1)) * 2;
+                b = GoldOf(System.Math.Pow(basicCoefficient, HighestLevel - 1) * 2);
                 break;
             case CostType.middleGoldZone:
-                b = ((int)Mathf.Pow(basicCoefficient, HighestLevel - 1));
+                b = GoldOf(System.Math.Pow(basicCoefficient, HighestLevel - 1));
                 break;
             case CostType.miniGoldZone:
-                b = ((int)(Mathf.Pow(basicCoefficient, HighestLevel - 1) * 0.2f));
+                b = GoldOf(System.Math.Pow(basicCoefficient, HighestLevel - 1) * 0.2f);
                 b = b < 1 ? 1 : b;
                 break;
             case CostType.LevelUp:
-                b = BasicGoldSize() * 5;
+                b = GoldOf((double)BasicGoldSize() * 5);
                 break;
             default:
                 b = 0;
@@ -295,13 +295,19 @@ public class BraleTecBasicData : MonoBehaviour
     //计算离线获得的金币
     public static int getOfflineGold(int time)
     {
-        return BasicGoldSize() * time;
+        return GoldOf((double)BasicGoldSize() * time);
     }
 
     public static int BasicGoldSize()
     {
         //基础上浮
-        return ((int)Mathf.Pow(basicCoefficient, HighestLevel - 1) * buildCoefficient);
+        return GoldOf(System.Math.Pow(basicCoefficient, HighestLevel - 1) * buildCoefficient);
+    }
+
+    //金币数超过 int 时取 int 的上限
+    public static int GoldOf(double gold)
+    {
+        return (int)System.Math.Min(gold, int.MaxValue);
     }
 
     private static int _mini = 0;
@@ -329,7 +335,7 @@ public class BraleTecBasicData : MonoBehaviour
         //视频奖励
         if (type == adType.Video)
         {
-            s = BraleTecHttpSettingData.GetSetting_Num("recover_power_number");
+            s = AddVideoHP;
 
 
         }

@@ -95,7 +95,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static void SetMaxHeCheng()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("compose_red");
-        heChengNum = num != -1? num : UnityEngine.Random.Range(minHeChengNum, maxHeChengNum);    
+        heChengNum = num != -1? num : UnityEngine.Random.Range(minHeChengNum, maxHeChengNum + 1);    
         writeData();
     }
 
@@ -115,7 +115,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static void SetMaxHeChengtoVideo()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("new_fullscreen_times");
-        heChengNumToVideo = num != -1 ? num : UnityEngine.Random.Range(minHeChengNumToVideo, maxHeChengNumoVideo);
+        heChengNumToVideo = num != -1 ? num : UnityEngine.Random.Range(minHeChengNumToVideo, maxHeChengNumoVideo + 1);
         writeData();
     }
 
@@ -139,7 +139,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static void SetMaxBuyNum()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("build_jump");
-        buyNum = num!=-1 ? num : UnityEngine.Random.Range(minBuyNum, maxBuyNum);
+        buyNum = num!=-1 ? num : UnityEngine.Random.Range(minBuyNum, maxBuyNum + 1);
         writeData();
     }
 
@@ -163,7 +163,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static void SetMaxCloseNum()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("new_close_red_fullscreen");
-        closeNum = num !=-1 ? num : UnityEngine.Random.Range(minCloseNum, maxCloseNum);
+        closeNum = num !=-1 ? num : UnityEngine.Random.Range(minCloseNum, maxCloseNum + 1);
         writeData();
     }
 
@@ -182,7 +182,7 @@ public class BraleTecGetCostData : MonoBehaviour
     }
     public static void SetMaxRedBoxNum()
     {
-        redBoxNum = UnityEngine.Random.Range(min_in_RedBoxNum, max_in_RedBoxNum);
+        redBoxNum = UnityEngine.Random.Range(min_in_RedBoxNum, max_in_RedBoxNum + 1);
     }
 
     //砖块红包  
@@ -241,7 +241,7 @@ public class BraleTecGetCostData : MonoBehaviour
     private static void SetMaxQiPan_VideoNum()
     {
         int num = BraleTecHttpSettingData.GetSetting_Num("chess_video_time");
-        qiPan_VideoNum = num != -1? num : UnityEngine.Random.Range(minQiPan_VideoNum, maxQiPan_VideoNum);
+        qiPan_VideoNum = num != -1? num : UnityEngine.Random.Range(minQiPan_VideoNum, maxQiPan_VideoNum + 1);
         writeData();
     }   
     

@@ -59,6 +59,11 @@ public class CanvasBottomBox : MonoBehaviour
         GameEventConter.Instance.AddEvent(GMEventType.UpdateBottomBox, UpDataRedPoint);
     }
 
+    private void OnDestroy()
+    {
+        GameEventConter.Instance.RemoveEvent(GMEventType.UpdateBottomBox, UpDataRedPoint);
+    }
+
     //红包等待及快速合成计时器
     private void Update()
     {

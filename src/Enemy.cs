@@ -100,7 +100,8 @@ public class Enemy : MonoBehaviour
             {
                 dragonBones.gameObject.SetActive(true);
                 dragonBones.animation.Play("newAnimation", 1);
-                GoldDragonBones.gameObject.SetActive(false);
+                if (GoldDragonBones != null)
+                    GoldDragonBones.gameObject.SetActive(false);
             }
 
             lbNumber.gameObject.SetActive(false);

@@ -185,6 +185,8 @@ public class GetCostWindow : BaseUI {
 
                             AsMgr.ins.statisticalYMEvents("qipanhognbao_success", "1");
                             AsMgr.ins.setTrackingEvent(rewardType, null);
+                            //看完视频才收走棋子
+                            SynthesisMgr.ins.DelItem(SyntherisBoxID);
                             Hide();
                         });
 
@@ -204,7 +206,8 @@ public class GetCostWindow : BaseUI {
                         Hide();
                     }
 
-                    SynthesisMgr.ins.DelItem(SyntherisBoxID);
+                    if (GetQiPanType != 1)
+                        SynthesisMgr.ins.DelItem(SyntherisBoxID);
                     break;
                 case CostType.misson:
 
@@ -217,8 +220,8 @@ public class GetCostWindow : BaseUI {
                         UIMgr.ins.ShowUI(GameUIType.RewardBox, param);
                         BraleTecMissonData.missonComplete(missonName);
                         braleTecWalletData.addWalletData("任务", cashNum);
-                        AsMgr.ins.statisticalYMEvents("task_finish", this.name);
-                        AsMgr.ins.statisticalYMEvents("renwu_finish", this.name);
+                        AsMgr.ins.statisticalYMEvents("task_finish", missonName);
+                        AsMgr.ins.statisticalYMEvents("renwu_finish", missonName);
                         AsMgr.ins.setTrackingEvent(rewardType, null);
                         Hide();
                     });
@@ -419,9 +422,9 @@ public class GetCostWindow : BaseUI {
                                 AsMgr.ins.statisticalYMEvents("qipanhognbao_success", "1");
                                 AsMgr.ins.setTrackingEvent(rewardType, null);
                                 BraleTecGetCostData.Max_close_red_fullscreen--;
+                                SynthesisMgr.ins.DelItem(SyntherisBoxID);
                                 Hide();
                             });
-                            SynthesisMgr.ins.DelItem(SyntherisBoxID);
                         }
                         else
                         {
@@ -439,8 +442,8 @@ public class GetCostWindow : BaseUI {
                             UIMgr.ins.ShowUI(GameUIType.RewardBox, param);
                             BraleTecMissonData.missonComplete(missonName);
                             braleTecWalletData.addWalletData("任务", cashNum);
-                            AsMgr.ins.statisticalYMEvents("task_finish", this.name);
-                            AsMgr.ins.statisticalYMEvents("renwu_finish", this.name);
+                            AsMgr.ins.statisticalYMEvents("task_finish", missonName);
+                            AsMgr.ins.statisticalYMEvents("renwu_finish", missonName);
                             AsMgr.ins.setTrackingEvent(rewardType, null);
                             BraleTecGetCostData.Max_close_red_fullscreen--;
                             Hide();

@@ -17,7 +17,8 @@ public class SettingWindow : BaseUI
     public int showLevel;
     public void EndEdit(string value)
     {
-        showLevel = int.Parse(value);
+        if (!int.TryParse(value, out showLevel))
+            return;
         if (showLevel >= BraleTecBasicData.MaxLevel)
             showLevel = BraleTecBasicData.MaxLevel;
         else if (showLevel < 1)
@@ -84,10 +85,13 @@ public class SettingWindow : BaseUI
     public void GetImage(Image ImageSprite, string url)
     {
         string HeadPngName = NetMgr.GetMD5(url);
-        if (System.IO.File.Exists(Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + HeadPngName + ".png"))
+        string HeadPngPath = Application.persistentDataPath + "/DownloadPng/" + HeadPngName + ".png";
+        if (System.IO.File.Exists(HeadPngPath))
         {
             //已有头像
-            Sprite hasET = Resources.Load("png/DownloadPng/" + HeadPngName, typeof(Sprite)) as Sprite;
+            Texture2D texture = new Texture2D(2, 2);
+            texture.LoadImage(System.IO.File.ReadAllBytes(HeadPngPath));
+            Sprite hasET = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             ImageSprite.sprite = hasET;
             return;
         }
@@ -113,12 +117,13 @@ public class SettingWindow : BaseUI
 
             SaveTextureToFile(texture, FileName);
         }
+        www.Dispose();
     }
 
     private void SaveTextureToFile(Texture2D texture, string url)
     {
         byte[] bytes = texture.EncodeToPNG();
-        string Path = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        string Path = Application.persistentDataPath + "/DownloadPng/";
         if (!System.IO.Directory.Exists(Path))
         {
             System.IO.Directory.CreateDirectory(Path);//创建路径file

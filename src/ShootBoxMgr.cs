@@ -28,6 +28,13 @@ public class ShootBoxMgr : MonoBehaviour
         GameEventConter.Instance.AddEvent(GMEventType.ShootBall, Shoot);
     }
 
+    void OnDestroy()
+    {
+        GameEventConter.Instance.RemoveEvent(GMEventType.WaitBall, Wait);
+        GameEventConter.Instance.RemoveEvent(GMEventType.StuffBall, stuffBall);
+        GameEventConter.Instance.RemoveEvent(GMEventType.ShootBall, Shoot);
+    }
+
     void Start ()
     {
         // Forces the Animator onto the first frame of compress_ShootBox right away instead of

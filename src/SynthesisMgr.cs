@@ -119,6 +119,14 @@ public class SynthesisMgr : MonoBehaviour
 
     }
 
+    private void OnDestroy()
+    {
+        GameEventConter.Instance.RemoveEvent(GMEventType.HideAllBall, HideAllBall);
+        GameEventConter.Instance.RemoveEvent(GMEventType.ShowAllBall, ShowAllBall);
+        GameEventConter.Instance.RemoveEvent(GMEventType.SynthesisAni, SynthesisAniEvenet);
+        GameEventConter.Instance.RemoveEvent(GMEventType.UnLock_Hecheng, UnLock_HechengEvent);
+    }
+
     private void Update()
     {
         // Spawning is skipped in demo mode; addNewItem may still place nothing, but the timer
@@ -354,8 +362,8 @@ public class SynthesisMgr : MonoBehaviour
                 if (!LockBoxID.Contains(posindex) && levelDown > 0 && levelDown == dragItem.level && dragItem.level < BraleTecBasicData.MaxLevel && levelDown < BraleTecBasicData.MaxLevel)
                 {
                     LockBoxID.Add(posindex);
-                    // Guide step 3 is the first-merge tutorial; advancing to 4 closes its mask and
-                    // also lets the hint timer run.
+                    // Guide step 3 is the first-merge tutorial; advancing to 4 closes its mask. The
+                    // hint timer runs from step 5, after the ball step that Ball raises it to.
                     if (BraleTecBasicData.PlayerGuide == 3)
                     {
                         BraleTecBasicData.PlayerGuide++;
@@ -476,7 +484,7 @@ public class SynthesisMgr : MonoBehaviour
         int endBoxId = int.Parse(args[0].ToString());
         int endLeve = int.Parse(args[1].ToString());
 
-        // HighestLevel is overwritten with the event's level, not compared with it.
+        // HighestLevel's setter keeps the record: a lower level leaves it as it is.
         BraleTecBasicData.HighestLevel = endLeve;
         PlaySynthesisLight(endBoxId);
         BraleTecMissonData.AddMissonNum("合成球");

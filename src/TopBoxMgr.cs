@@ -27,6 +27,10 @@ public class TopBoxMgr : MonoBehaviour
         ShowHand();
         LocalTips.SetActive(BraleTecDataMgr.isLocal);
     }
+    void OnDestroy()
+    {
+        GameEventConter.Instance.RemoveEvent(GMEventType.ShowHand_TopCashOut, ShowHand);
+    }
     private void ShowHand(object[] args = null)
     {
         if (braleTecOtherData.IsShowTixianGuide == 0)
@@ -135,10 +139,13 @@ public class TopBoxMgr : MonoBehaviour
     public void GetImage(Image ImageSprite, string url)
     {
         string name = NetMgr.GetMD5(url);
-        string filePath = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/" + name + ".png";
+        string filePath = Application.persistentDataPath + "/DownloadPng/" + name + ".png";
         if (System.IO.File.Exists(filePath))
         {
-            Sprite sprite = Resources.Load("png/DownloadPng/" + name, typeof(Sprite)) as Sprite;
+            //读缓存的头像文件
+            Texture2D texture = new Texture2D(2, 2);
+            texture.LoadImage(System.IO.File.ReadAllBytes(filePath));
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             ImageSprite.sprite = sprite;
         }
         else
@@ -162,12 +169,13 @@ public class TopBoxMgr : MonoBehaviour
             //写入文件
             SaveTextureToFile(texture, textureName);
         }
+        www.Dispose();
 
     }
     void SaveTextureToFile(Texture2D texture, string url)
     {
         byte[] bytes = texture.EncodeToPNG();
-        string filePath = Application.dataPath + "/RaccoonRescue/Resources/png/DownloadPng/";
+        string filePath = Application.persistentDataPath + "/DownloadPng/";
         if (!System.IO.Directory.Exists(filePath))
         {
             System.IO.Directory.CreateDirectory(filePath);

@@ -111,7 +111,7 @@ public class WalletWindow_VideoCashOutButton : MonoBehaviour {
 
 			thisData = new VideoCashOutData();
 			thisData.goods_id = -1;
-            thisData.money	= (int)Cash * 100;
+            thisData.money	= (int)Math.Round(Cash * 100);
 			thisData.video = -1;
 			isLockBG.SetActive(false);
 		}

@@ -212,7 +212,7 @@ public class loading : MonoBehaviour
                     {
                         if (dataObject.ContainsKey("timestemp"))
                         {
-                            long timestemp = Mathf.FloorToInt(dataObject.GetLong("timestemp") / 1000);
+                            long timestemp = dataObject.GetLong("timestemp") / 1000;
                             DateTime startTimeHour = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                             string now = startTimeHour.AddSeconds(timestemp).ToShortDateString();
 
@@ -286,7 +286,7 @@ public class loading : MonoBehaviour
                         //服务器时间判断投放
                         if (!BraleTecDataMgr.isLocal && dataObject.ContainsKey("timestemp"))
                         {
-                            long timestemp = Mathf.FloorToInt(dataObject.GetLong("timestemp") / 1000);
+                            long timestemp = dataObject.GetLong("timestemp") / 1000;
                             DateTime startTimeHour = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
                             string now = startTimeHour.AddSeconds(timestemp).ToShortDateString();
 

@@ -238,7 +238,7 @@ public class turnTableWindow : BaseUI
 
     private int turnTableGold(int num)
     {
-        return BraleTecBasicData.BasicGoldSize() * num;
+        return BraleTecBasicData.GoldOf((double)BraleTecBasicData.BasicGoldSize() * num);
     }
 
     public void IsHideWindow()

@@ -25,6 +25,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return o is Object ob ? this == ob : o == null && !this; }
         public override int GetHashCode() { return base.GetHashCode(); }
+        internal Object Copy() { return (Object)MemberwiseClone(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object o) { Engine.Destroy(o); }
@@ -451,6 +452,8 @@ namespace UnityEngine
 
         internal static Object Clone(Object original)
         {
+            // 资源 (如物理材质) 的实例化: 复制一份
+            if (!(original is GameObject) && !(original is Component)) return original.Copy();
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             if (src.builder == null) throw new InvalidOperationException("只能实例化预制体: " + src.name);
             GameObject copy = Build(() =>

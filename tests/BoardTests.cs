@@ -178,9 +178,20 @@ public class BoardTests
             g.Run("tap RewardBoxWindow(Clone) Hide", "wait 30", "click Box1/0", "wait 0.5");
             Assert.Equal(-1, Saved()[1]);
             Assert.Contains("GetCostWindow(Clone)/adImg: 看视频领取", g.Look("UIMgr"));
-            g.Run("tap GetCostWindow(Clone) ShowCost", "wait 1.5");
+            // 视频没看完时棋子还在
+            g.Run("tap GetCostWindow(Clone) ShowCost", "wait 0.5");
+            Assert.Equal(-1, At(1));
+            g.Run("wait 1");
             Assert.Equal(0, At(1));
             Assert.Equal(2, braleTecWalletData.myWalleData().Count(w => w.type == "棋盘红包"));
+            // 关掉时放的全屏视频也要看完才收走棋子并给奖励
+            BraleTecGetCostData.CloseNum = 0;
+            BraleTecGetCostData.qiPan_VideoNum = 0;
+            g.Run("tap RewardBoxWindow(Clone) Hide", "wait 30", "click Box1/0", "wait 3", "tap GetCostWindow(Clone) btnHide", "wait 0.5");
+            Assert.True(At(1) < 0);
+            g.Run("wait 1");
+            Assert.Equal(0, At(1));
+            Assert.Equal(3, braleTecWalletData.myWalleData().Count(w => w.type == "棋盘红包"));
         }
     }
 

@@ -88,6 +88,9 @@ public class FieldTests
             Assert.Equal(4, BraleTecBallData.BallList.Count);
 
             Vector2 first = Shoot(g).velocity;
+            // 又一个球进场, 已发射的球还是弹的
+            BallMgr.ins.AddBall(1, "", Vector3.zero);
+            Assert.Equal(0.8f, Game.Find("AllBallParent/0").GetComponent<Collider2D>().sharedMaterial.bounciness);
             g.Run("hit AllBallParent/0 RedBox_Mini", "wait 0.1");
             Assert.Equal(21, BraleTecBasicData.PlayerHP);
             Assert.Contains("RedBox_Mini/RedBoxNews(Clone)/lbNews: +1", g.Look("RedBox_Mini"));
