@@ -111,7 +111,7 @@ public class Ball : MonoBehaviour
         {
             if (collision.gameObject.tag == "RewardScore")//红包  	--------------
             {
-                if (!UIMgr.ins.IsHideAllUI())
+                if (!UIMgr.ins.IsAnyUIOpen())
                 {
                     object[] param = new object[2];
                     if (BraleTecGetCostData.RedBoxNum > 0)
@@ -182,7 +182,7 @@ public class Ball : MonoBehaviour
 
         GetComponent<Rigidbody2D>().velocity = force;
         state = BallState.Battle;
-        imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = true;
+        imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
     }
 
     private void OnTriggerExit2D(Collider2D collider)
@@ -191,7 +191,7 @@ public class Ball : MonoBehaviour
         {
             transform.SetParent(BallMgr.ins.BallMgr_Parent);
             state = BallState.Battle;
-            imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = true;
+            imgItem.transform.GetComponent<TrailRenderer>().enabled = true;
         }
     }
 
@@ -211,7 +211,7 @@ public class Ball : MonoBehaviour
             if (state == BallState.Battle && collision.gameObject.tag == "Finish")
             {
                 GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-                imgItem.transform.transform.GetComponent<TrailRenderer>().enabled = false;
+                imgItem.transform.GetComponent<TrailRenderer>().enabled = false;
 
                 DestroyMySelf();
             }
@@ -227,8 +227,8 @@ public class Ball : MonoBehaviour
             float addV = 0.5f;
             if (timer > WaitTime)
             {
-                int ccc = Random.Range(0, 4);
-                switch (ccc)
+                int dir = Random.Range(0, 4);
+                switch (dir)
                 {
                     case 0:
                         // ball.transform.up, 如果方块的上方是 两边的 左上到右上,有可能卡住

@@ -10,7 +10,7 @@ public class BezierPath : MonoBehaviour
         List<Vector3> list = new List<Vector3>();
         for (int i = 0; i < pointsAmount; i++)
         {
-            Vector3 point = MultiPointBezier(anchorpoints, (float)i / (float)(pointsAmount - 1));
+            Vector3 point = MultiPointBezier(anchorpoints, (float)i / (pointsAmount - 1));
             list.Add(point);
         }
         return list;

@@ -40,7 +40,7 @@ public class BraleTecBasicData : MonoBehaviour
             }
             else
             {
-                return (float)HP_AddTime;
+                return HP_AddTime;
             }
 
         }
@@ -154,7 +154,7 @@ public class BraleTecBasicData : MonoBehaviour
     {
         get
         {
-            return (float)NowScore / fixedrate;
+            return NowScore / fixedrate;
         }
     }
     static int needGold = 0;
@@ -365,13 +365,13 @@ public class BraleTecBasicData : MonoBehaviour
     #region 本地数据读写
     private static BasicData readData()
     {
-        BasicData mList = new BasicData();
+        BasicData basicData = new BasicData();
         JsonObject data = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
-        mList.PlayerGuide = data.GetInt("PlayerGuide");
-        mList.AllSocre = data.GetInt("AllSocre");
-        mList.GameHP = data.GetInt("GameHP");
-        mList.Gold = data.GetInt("GameGold");
-        mList.HighestLevel = data.GetInt("HighestLevel");
+        basicData.PlayerGuide = data.GetInt("PlayerGuide");
+        basicData.AllSocre = data.GetInt("AllSocre");
+        basicData.GameHP = data.GetInt("GameHP");
+        basicData.Gold = data.GetInt("GameGold");
+        basicData.HighestLevel = data.GetInt("HighestLevel");
         List<int> GList = new List<int>();
         if (data.ContainsKey("SynthesisBoxData"))
         {
@@ -381,17 +381,17 @@ public class BraleTecBasicData : MonoBehaviour
                 GList.Add(num);
             }
         }
-        mList.SynthesisBoxData = GList;
+        basicData.SynthesisBoxData = GList;
         if (data.ContainsKey("BallRewardDataJson"))
         {
             foreach (JsonObject j in data.GetJsonArray("BallRewardDataJson"))
             {
                 int key = j.GetInt("Key");
                 int value = j.GetInt("Value");
-                mList.BallReward_Dic.Add(key, value);
+                basicData.BallReward_Dic.Add(key, value);
             }
         }
-        return mList;
+        return basicData;
     }
     private static void writeData()
     {

@@ -211,8 +211,7 @@ public class BraleTecCashDictiorData : MonoBehaviour
         {
             int keynum = cashDictiorKey[nowID];
 
-            List<VideoCashOutData> list = new List<VideoCashOutData>();
-            list = CashDictior[keynum];
+            List<VideoCashOutData> list = CashDictior[keynum];
 
             for (int i = 0; i < list.Count; i++)
             {
@@ -263,8 +262,7 @@ public class BraleTecCashDictiorData : MonoBehaviour
         {
             int keynum = cashDictiorKey[prevID];
 
-            List<VideoCashOutData> list = new List<VideoCashOutData>();
-            list = CashDictior[keynum];
+            List<VideoCashOutData> list = CashDictior[keynum];
 
             int num = 0;
             for (int i = 0; i < list.Count; i++)

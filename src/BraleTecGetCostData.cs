@@ -251,7 +251,7 @@ public class BraleTecGetCostData : MonoBehaviour
     public static int OpenQiPanType(bool isMaxAD)
     {
         if (qiPan_VideoNum == -99) { SetMaxQiPan_VideoNum(); }
-        int interNum = 0;
+        int qiPanType = 0;
   
 
         if (QiPan_PlayVideoNum > 0 && !isMaxAD)
@@ -260,18 +260,18 @@ public class BraleTecGetCostData : MonoBehaviour
             {
                 if (QiPan_PlayInterNum > 0)
                 {
-                    interNum = 2;//插屏
+                    qiPanType = 2;//插屏
                     QiPan_PlayInterNum--;
                     qiPan_VideoNum--;
                 }
                 else
                 {
-                    interNum = 0; //没就启动默认
+                    qiPanType = 0; //没就启动默认
                 }
             }
             else
             {
-                interNum = 1;//视频
+                qiPanType = 1;//视频
                 QiPan_PlayVideoNum--;
                 SetMaxQiPan_VideoNum();
             }
@@ -280,18 +280,18 @@ public class BraleTecGetCostData : MonoBehaviour
         {
             if(QiPan_PlayInterNum > 0)
             {
-                interNum = 2; //插屏
+                qiPanType = 2; //插屏
                 QiPan_PlayInterNum--;
             }
             else
             {
-                interNum = 0; //没就启动默认
+                qiPanType = 0; //没就启动默认
             }
         }
 
         writeData();
 
-        return interNum;
+        return qiPanType;
     }
 
     public static int ADDHP_VideoTime

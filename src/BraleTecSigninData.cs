@@ -69,7 +69,7 @@ public class BraleTecSigninData : MonoBehaviour
     {
         JsonObject my_jsonObj = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(PlayerPrefs.GetString(dataUrl));
 
-        List<SigninData> dataList = new List<SigninData>(); ;
+        List<SigninData> dataList = new List<SigninData>();
 
         //游戏数据
         if (my_jsonObj.ContainsKey("SigninList"))

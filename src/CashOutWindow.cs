@@ -181,7 +181,7 @@ public class CashOutWindow : BaseUI
         bool isOpen = false;
         object[] value = null;
         for (int i = 0; i < cashOutButtons.Count; i++) {
-            cashOutButtons[i].GetComponent<WalletWindow_VideoCashOutButton>().Init(i, btnSwitchData);
+            cashOutButtons[i].Init(i, btnSwitchData);
             object[] row = cashOutButtons[i].UpdateLocalData();
 
             int flag = int.Parse(row[0].ToString());

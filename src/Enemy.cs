@@ -75,9 +75,9 @@ public class Enemy : MonoBehaviour
 
     void addReward(int id, int reward)
     {
-        int loria = Random.Range(1, 6);
+        int ballReward = Random.Range(1, 6);
         BraleTecBasicData.NowScore += reward;
-        BraleTecBasicData.AddBallReward(id, loria);
+        BraleTecBasicData.AddBallReward(id, ballReward);
     }
 
     void Update()

@@ -26,9 +26,7 @@ public class EnemyBox : MonoBehaviour
         Transform tgraphic = MapMgr.ins.CreateEnemy();
         if (tgraphic != null)
         {
-            Vector3 v3 = transform.position;
-
-            tgraphic.position = v3;
+            tgraphic.position = transform.position;
             tgraphic.SetParent(transform);
             tgraphic.localScale = Vector3.one;
             isShow = true;

@@ -41,7 +41,7 @@ public class GetCostWindow : BaseUI {
 
         cashNum = float.Parse(param[0].ToString());
 
-        string funkey = "" + cashNum;
+        string cashText = "" + cashNum;
          rewardType = (CostType)param[1];
 
         TopBox2.SetActive(false);
@@ -57,11 +57,11 @@ public class GetCostWindow : BaseUI {
         if (rewardType == CostType.miniGoldZone || rewardType == CostType.middleGoldZone
             || rewardType == CostType.bigGoldZone)
         {
-            funkey = "  " + Utils.SwithToString(Mathf.FloorToInt(cashNum));
+            cashText = "  " + Utils.SwithToString(Mathf.FloorToInt(cashNum));
         }
 
 
-        lbCashNum.text = funkey;
+        lbCashNum.text = cashText;
         ShowTopBox2();
         ShowRewardTips();
     }

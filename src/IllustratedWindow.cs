@@ -12,7 +12,7 @@ public class IllustratedWindow : BaseUI {
         lbProgressNum.text = "当前进度:" + BraleTecBasicData.HighestLevel + "/" + 
             BraleTecBasicData.MaxLevel;
         lmgProgressBar.fillAmount = (float)BraleTecBasicData.HighestLevel / 
-            (float)BraleTecBasicData.MaxLevel;
+            BraleTecBasicData.MaxLevel;
     }
 
     protected override void OnHide()

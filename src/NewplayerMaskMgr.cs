@@ -129,10 +129,10 @@ public class NewplayerMaskMgr : MonoBehaviour
         // centre. For example, a 400-wide target gives -100 to +100, and a target narrower than
         // 200 reverses the direction of the swing.
         Vector3 pos1 = b_Mask.ImgHand.transform.localPosition;
-        pos1.x -= targetList[id].GetComponent<RectTransform>().sizeDelta.x / 2;
+        pos1.x -= targetList[id].sizeDelta.x / 2;
         pos1.x += 100;
         Vector3 pos2 = b_Mask.ImgHand.transform.localPosition;
-        pos2.x += targetList[id].GetComponent<RectTransform>().sizeDelta.x / 2;
+        pos2.x += targetList[id].sizeDelta.x / 2;
         pos2.x -= 100;
 
         b_Mask.ImgHand.transform.localPosition = pos1;

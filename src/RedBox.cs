@@ -25,12 +25,12 @@ public class RedBox : MonoBehaviour
         {
             if (BraleTecGetCostData.RedBoxNum > 0)
             {
-                icon.sprite = Resources.Load("Other/Item/daoju5", typeof(Sprite)) as Sprite; ;
+                icon.sprite = Resources.Load("Other/Item/daoju5", typeof(Sprite)) as Sprite;
                 icon.SetNativeSize();
             }
             else
             {
-                icon.sprite = Resources.Load("Other/Item/daoju7", typeof(Sprite)) as Sprite; ;
+                icon.sprite = Resources.Load("Other/Item/daoju7", typeof(Sprite)) as Sprite;
                 icon.SetNativeSize();
             }
         }
@@ -92,12 +92,12 @@ public class RedBox : MonoBehaviour
         {
             if (BraleTecGetCostData.RedBoxNum > 0)
             {
-                icon.sprite = Resources.Load("Other/Item/daoju5", typeof(Sprite)) as Sprite; ;
+                icon.sprite = Resources.Load("Other/Item/daoju5", typeof(Sprite)) as Sprite;
                 icon.SetNativeSize();
             }
             else
             {
-                icon.sprite = Resources.Load("Other/Item/daoju7", typeof(Sprite)) as Sprite; ;
+                icon.sprite = Resources.Load("Other/Item/daoju7", typeof(Sprite)) as Sprite;
                 icon.SetNativeSize();
             }
         }

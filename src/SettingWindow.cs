@@ -91,8 +91,8 @@ public class SettingWindow : BaseUI
             //已有头像
             Texture2D texture = new Texture2D(2, 2);
             texture.LoadImage(System.IO.File.ReadAllBytes(HeadPngPath));
-            Sprite hasET = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            ImageSprite.sprite = hasET;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            ImageSprite.sprite = sprite;
             return;
         }
         StartCoroutine(DownloadImage(ImageSprite, url));
@@ -120,7 +120,7 @@ public class SettingWindow : BaseUI
         www.Dispose();
     }
 
-    private void SaveTextureToFile(Texture2D texture, string url)
+    private void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string Path = Application.persistentDataPath + "/DownloadPng/";
@@ -129,7 +129,7 @@ public class SettingWindow : BaseUI
             System.IO.Directory.CreateDirectory(Path);//创建路径file
         }
 
-        System.IO.FileStream files = System.IO.File.Open(Path + url, System.IO.FileMode.Create);
+        System.IO.FileStream files = System.IO.File.Open(Path + fileName, System.IO.FileMode.Create);
         System.IO.BinaryWriter writer = new System.IO.BinaryWriter(files);
         writer.Write(bytes);
         files.Close();

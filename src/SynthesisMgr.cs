@@ -233,8 +233,8 @@ public class SynthesisMgr : MonoBehaviour
     //合成最高的球球
     private void AutoSynthesis()
     {
-        // No merge happens while all UI is hidden, and no "nothing to merge" tip is shown.
-        if (UIMgr.ins.IsHideAllUI())
+        // No merge happens while a window is open, and no "nothing to merge" tip is shown.
+        if (UIMgr.ins.IsAnyUIOpen())
         {
             return;
         }
@@ -480,7 +480,7 @@ public class SynthesisMgr : MonoBehaviour
     private void SynthesisAniEvenet(object[] args)
     {
         // args[0] is the box ID, args[1] the new level, and args[2] equal to 1 lets
-        // InitForSynthesis show its window.
+        // InitForSynthesis also send the merged ball to the pinball field.
         int endBoxId = int.Parse(args[0].ToString());
         int endLeve = int.Parse(args[1].ToString());
 
@@ -490,9 +490,9 @@ public class SynthesisMgr : MonoBehaviour
         BraleTecMissonData.AddMissonNum("合成球");
         BraleTecBallData.AddBall(endLeve);
 
-        int showWindow = int.Parse(args[2].ToString());
+        int isBuild = int.Parse(args[2].ToString());
 
-        AllBoxList[endBoxId].GetChild(0).GetComponent<ItemBall>().InitForSynthesis(endBoxId, endLeve, showWindow == 1);
+        AllBoxList[endBoxId].GetChild(0).GetComponent<ItemBall>().InitForSynthesis(endBoxId, endLeve, isBuild == 1);
         Invoke("SaveSynthesisBoxID", 0.05f);
     }
 

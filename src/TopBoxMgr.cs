@@ -20,7 +20,6 @@ public class TopBoxMgr : MonoBehaviour
     {
         GameEventConter.Instance.AddEvent(GMEventType.ShowHand_TopCashOut, ShowHand);
         Vector3 v = this.GetComponent<RectTransform>().anchoredPosition;
-        double f = System.Math.Round((float)Screen.height / (float)Screen.width, 2);
         this.GetComponent<RectTransform>().anchoredPosition = v;
         SetUserInfo();
         Tixian_RedPoint.SetActive(braleTecOtherData.IsShowTixianPoint);
@@ -172,7 +171,7 @@ public class TopBoxMgr : MonoBehaviour
         www.Dispose();
 
     }
-    void SaveTextureToFile(Texture2D texture, string url)
+    void SaveTextureToFile(Texture2D texture, string fileName)
     {
         byte[] bytes = texture.EncodeToPNG();
         string filePath = Application.persistentDataPath + "/DownloadPng/";
@@ -180,7 +179,7 @@ public class TopBoxMgr : MonoBehaviour
         {
             System.IO.Directory.CreateDirectory(filePath);
         }
-        System.IO.FileStream _FileStream = System.IO.File.Open(filePath + url, System.IO.FileMode.Create);
+        System.IO.FileStream _FileStream = System.IO.File.Open(filePath + fileName, System.IO.FileMode.Create);
         System.IO.BinaryWriter _BinaryWriter = new System.IO.BinaryWriter(_FileStream);
         _BinaryWriter.Write(bytes);
         _FileStream.Close();

@@ -29,7 +29,7 @@ public class UIMgr : MonoBehaviour
     {
         BaseUI baseUI = null;
         string UIName = UIType.UIName(type);
-        if (BaseUIs.TryGetValue(UIType.UIName(type), out baseUI))
+        if (BaseUIs.TryGetValue(UIName, out baseUI))
         {
           //  唤醒UI
             baseUI.Show(param);
@@ -77,7 +77,7 @@ public class UIMgr : MonoBehaviour
 
 
     //是否有窗口打开
-    public bool IsHideAllUI()
+    public bool IsAnyUIOpen()
     {
         bool f = false;
         for (int i = 0; i < this.transform.childCount; i++)

@@ -126,7 +126,7 @@ public class WalletWindow_VideoCashOutButton : MonoBehaviour {
 			thisData.goods_id = int.Parse(_data[1].ToString());
 			thisData.money = int.Parse(_data[2].ToString());
 			thisData.video = int.Parse(_data[3].ToString());
-            Cash = (float)Math.Round((double)(thisData.money / 100f), 2);
+            Cash = (float)Math.Round(thisData.money / 100f, 2);
         }
 
 		lbCash.text = Cash + "元";

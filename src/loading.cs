@@ -74,7 +74,7 @@ public class loading : MonoBehaviour
                 break;
             }
 
-            progress.fillAmount = (float)asyncOperation.progress + 0.1f;
+            progress.fillAmount = asyncOperation.progress + 0.1f;
             yield return null;
         }
 
@@ -84,10 +84,7 @@ public class loading : MonoBehaviour
 
         if (AsMgr.ins)
         {
-            if (AsMgr.ins)
-            {
-                AsMgr.ins.statisticalYMEvents("all_loading_end", "1");
-            }
+            AsMgr.ins.statisticalYMEvents("all_loading_end", "1");
 
             if (BraleTecBasicData.PlayerGuide == 0)
             {
@@ -177,10 +174,9 @@ public class loading : MonoBehaviour
             return;
         }
 
-        string resData = res;
-        if (resData != null && resData != "")
+        if (res != null && res != "")
         {
-            JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(resData);
+            JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
             if (jsonObject.GetInt("code") == 0)
             {
                 JsonObject dataObject = jsonObject.GetJsonObject("data");
@@ -196,13 +192,13 @@ public class loading : MonoBehaviour
                         for (int i = 0; i < cashList.Count; i++)
                         {
                             JsonObject jd = cashList[i] as JsonObject;
-                            VideoCashOutData helpDetailData = new VideoCashOutData();
-                            helpDetailData.money = jd.GetInt("money");
-                            helpDetailData.video = jd.GetInt("video");
-                            helpDetailData.pass = jd.GetInt("pass");
-                            helpDetailData.goods_id = jd.GetInt("goods_id");
+                            VideoCashOutData cashOutData = new VideoCashOutData();
+                            cashOutData.money = jd.GetInt("money");
+                            cashOutData.video = jd.GetInt("video");
+                            cashOutData.pass = jd.GetInt("pass");
+                            cashOutData.goods_id = jd.GetInt("goods_id");
 
-                            list.Add(helpDetailData);
+                            list.Add(cashOutData);
                         }
                         BraleTecCashDictiorData.initForNet(list);
                     }
@@ -253,10 +249,9 @@ public class loading : MonoBehaviour
 
         NetMgr.post("gameSetting", jsonObject.ToString(), (string res) =>
         {
-            string resData = res;
-            if (resData != null && resData != "")
+            if (res != null && res != "")
             {
-                JsonObject resObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(resData);
+                JsonObject resObject = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(res);
                 if (resObject.GetInt("code") == 0)
                 {
                     JsonObject dataObject = resObject.GetJsonObject("data");
@@ -272,13 +267,13 @@ public class loading : MonoBehaviour
                             for (int i = 0; i < cashList.Count; i++)
                             {
                                 JsonObject jd = cashList[i] as JsonObject;
-                                VideoCashOutData helpDetailData = new VideoCashOutData();
-                                helpDetailData.money = jd.GetInt("money");
-                                helpDetailData.video = jd.GetInt("video");
-                                helpDetailData.pass = jd.GetInt("pass");
-                                helpDetailData.goods_id = jd.GetInt("goods_id");
+                                VideoCashOutData cashOutData = new VideoCashOutData();
+                                cashOutData.money = jd.GetInt("money");
+                                cashOutData.video = jd.GetInt("video");
+                                cashOutData.pass = jd.GetInt("pass");
+                                cashOutData.goods_id = jd.GetInt("goods_id");
 
-                                list.Add(helpDetailData);
+                                list.Add(cashOutData);
                             }
                             BraleTecCashDictiorData.initForNet(list);
                         }

@@ -183,7 +183,7 @@ namespace UnityEngine
         public Dictionary<string, string> transitions = new Dictionary<string, string>();
         public List<(string state, float time, string method)> events = new List<(string, float, string)>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        List<(string, float, string)> pending = new List<(string, float, string)>();
+        List<(string state, float time, string method)> pending = new List<(string state, float time, string method)>();
         float stateTime;
         bool playing = true;
         // 有退出时间的状态: 在这之前设下的触发器要等到这么多秒后才转换
@@ -223,10 +223,10 @@ namespace UnityEngine
             if (!playing) return;
             stateTime += deltaTime;
             foreach (var e in pending.ToList())
-                if (stateTime >= e.Item2 - 1e-4f)
+                if (stateTime >= e.time - 1e-4f)
                 {
                     pending.Remove(e);
-                    gameObject.SendMessage(e.Item3);
+                    gameObject.SendMessage(e.method);
                 }
             if (held != null && stateTime >= exitTimes[state]) Enter(held);
         }

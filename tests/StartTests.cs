@@ -55,7 +55,7 @@ public class StartTests
                 Game.server.settingsFile = file;
             }
             Assert.Equal(45f, BraleTecBasicData.MaxAddHPTime);
-            // 100 元一档: 服务器改了 4 号的视频数, 加了 10 号
+            // 1 元一档: 服务器改了 4 号的视频数, 加了 10 号
             Assert.Equal(new object[] { 4, 4, 100, 7 }, BraleTecCashDictiorData.GetCashOutLevel(2));
             // 再开: 存档里的 10 号还在, 4 号照服务器现在的说法
             g.Restart();
