@@ -89,10 +89,7 @@ public class SettingWindow : BaseUI
         if (System.IO.File.Exists(HeadPngPath))
         {
             //已有头像
-            Texture2D texture = new Texture2D(2, 2);
-            texture.LoadImage(System.IO.File.ReadAllBytes(HeadPngPath));
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            ImageSprite.sprite = sprite;
+            ImageSprite.sprite = Utils.LoadSprite(HeadPngPath);
             return;
         }
         StartCoroutine(DownloadImage(ImageSprite, url));

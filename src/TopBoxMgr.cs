@@ -142,10 +142,7 @@ public class TopBoxMgr : MonoBehaviour
         if (System.IO.File.Exists(filePath))
         {
             //读缓存的头像文件
-            Texture2D texture = new Texture2D(2, 2);
-            texture.LoadImage(System.IO.File.ReadAllBytes(filePath));
-            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            ImageSprite.sprite = sprite;
+            ImageSprite.sprite = Utils.LoadSprite(filePath);
         }
         else
         {
